@@ -681,5 +681,11 @@ namespace TagView
 			frmTagViewInfo.ShowDialog();
 		}
 
+		private void ToolStripMenuItem_File_Exit_Click(object sender, EventArgs e)
+		{
+			// FormClosing shuts the Citect API and the tag database down
+			this.Close();
+		}
+
   }
 }

@@ -484,6 +484,7 @@ namespace TagView
 			this.ToolStripMenuItem_File_Exit.ShortcutKeys = (System.Windows.Forms.Keys)((System.Windows.Forms.Keys.Alt | System.Windows.Forms.Keys.F4));
 			this.ToolStripMenuItem_File_Exit.Size = new System.Drawing.Size(176, 22);
 			this.ToolStripMenuItem_File_Exit.Text = "&Exit";
+			this.ToolStripMenuItem_File_Exit.Click += new System.EventHandler(this.ToolStripMenuItem_File_Exit_Click);
 			//
 			//statusStrip_Main
 			//
