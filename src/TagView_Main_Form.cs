@@ -174,8 +174,8 @@ namespace TagView
           foreach (TreeNode node in tnTopNode.Nodes)
           {
             cNodeTag nodeProject = (cNodeTag)node.Tag;
-            CitectDatabase.LoadCitectPagesAndLookupTags(treeView_ProjectsAndTags, nodeProject.Project);
             CitectDatabase.LoadCitectVariableTags(treeView_ProjectsAndTags, nodeProject.Project);
+            CitectDatabase.LoadCitectPagesAndLookupTags(treeView_ProjectsAndTags, nodeProject.Project);
           }
           break;
 
