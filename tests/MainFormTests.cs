@@ -16,10 +16,11 @@ namespace TagView.Tests
             FieldInfo flag = program.GetField("bDontLoadCitectIniFileAtStartup");
             flag.SetValue(null, false);
             var tabs = new List<string>();
+            var before = Application.OpenForms.Cast<Form>().ToList();
             var closer = new Timer { Interval = 50 };
             closer.Tick += (s, e) =>
             {
-                foreach (TagView_Main f in Application.OpenForms.OfType<TagView_Main>().Where(f => f.HasBeenLoaded).ToList())
+                foreach (TagView_Main f in Application.OpenForms.OfType<TagView_Main>().Where(f => f.HasBeenLoaded && !before.Contains(f)).ToList())
                 {
                     tabs.AddRange(f.tabControl_Scan.TabPages.Cast<TabPage>().Select(p => p.Text));
                     f.Close();

@@ -38,13 +38,13 @@ namespace TagView.Tests
         }
 
         /// <summary>
-        /// Opens the main window as Main does, with the stored Citect.INI ignored, and waits for
+        /// Opens the main window as Main does, by default with the stored Citect.INI ignored, and waits for
         /// Shown (the licence notice, dismissed) to finish.
         /// </summary>
-        public static TagView_Main Start(List<string> dialogs = null)
+        public static TagView_Main Start(List<string> dialogs = null, bool ignoreStoredIniFile = true)
         {
             typeof(TagView_Main).Assembly.GetType("TagView.TagView")
-                .GetField("bDontLoadCitectIniFileAtStartup").SetValue(null, true);
+                .GetField("bDontLoadCitectIniFileAtStartup").SetValue(null, ignoreStoredIniFile);
             var form = new TagView_Main();
             var seen = Dismiss(() =>
             {
@@ -54,6 +54,51 @@ namespace TagView.Tests
             if (dialogs != null) dialogs.AddRange(seen);
             Assert.True(form.HasBeenLoaded);
             return form;
+        }
+
+        /// <summary>The sample installation that make builds (stubs/build/Citect.INI).</summary>
+        public static readonly string SampleIni = System.IO.Path.GetFullPath(System.IO.Path.Combine(
+            System.IO.Path.GetDirectoryName(typeof(Ui).Assembly.Location), "../../../../stubs/build/Citect.INI"));
+
+        /// <summary>Loads a Citect.INI as File > "Select Citect.INI..." does after the dialog.</summary>
+        public static List<string> Load(TagView_Main form, string ini)
+        {
+            return Dismiss(() => Call(form, "RefillTreeUsingCitectIni", ini));
+        }
+
+        /// <summary>Double-clicks a tree node; returns the dialogs that showed.</summary>
+        public static List<string> DoubleClick(TagView_Main form, TreeNode node)
+        {
+            form.treeView_ProjectsAndTags.SelectedNode = node;
+            return Dismiss(() => Call(form, "treeView_ProjectsAndTags_NodeMouseDoubleClick", form.treeView_ProjectsAndTags,
+                new TreeNodeMouseClickEventArgs(node, MouseButtons.Left, 2, 0, 0)));
+        }
+
+        public static TreeNode Node(TagView_Main form, params string[] path)
+        {
+            TreeNode node = form.treeView_ProjectsAndTags.Nodes[0];
+            foreach (string text in path)
+                node = node.Nodes.Cast<TreeNode>().Single(n => n.Text == text);
+            return node;
+        }
+
+        /// <summary>
+        /// Starts a drag as the source's ItemDrag handler does, with the mouse button released at
+        /// once (Mono's drag loop runs until then), then drops on the target's handlers.
+        /// </summary>
+        public static DragDropEffects DragDrop(Control source, Action itemDrag, object target, string enter, string drop)
+        {
+            Type xplat = typeof(Form).Assembly.GetType("System.Windows.Forms.XplatUI");
+            Type msg = typeof(Form).Assembly.GetType("System.Windows.Forms.Msg");
+            xplat.GetMethod("PostMessage", BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public, null,
+                new[] { typeof(IntPtr), msg, typeof(IntPtr), typeof(IntPtr) }, null)
+                .Invoke(null, new object[] { source.Handle, Enum.ToObject(msg, 0x0202), IntPtr.Zero, IntPtr.Zero });
+            itemDrag();
+            var e = new DragEventArgs(new DataObject(), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.None);
+            Call(target, enter, target, e);
+            if (e.Effect != DragDropEffects.None)
+                Call(target, drop, target, e);
+            return e.Effect;
         }
 
         public static T Field<T>(object o, string name)
