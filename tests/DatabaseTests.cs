@@ -145,5 +145,61 @@ namespace TagView.Tests
             }
             finally { form.Close(); }
         }
+
+        [Fact]
+        public void ColumnWidthsChangedAfterLoad_AreUsedAtNextStart()
+        {
+            TagView_Main form = Ui.Start();
+            Ui.Field<ListView>(form, "listView_Filter").Columns[2].Width = 123;
+            form.TagTabs[0].listView_Scan.Columns[1].Width = 145;
+            form.Close();
+            Assert.Equal(123, Registry.GetValue(Key, "ColumnWidth_Filter_2", 0));
+            Assert.Equal(145, Registry.GetValue(Key, "ColumnWidth_Scan_1", 0));
+
+            form = Ui.Start();
+            Assert.Equal(123, Ui.Field<ListView>(form, "listView_Filter").Columns[2].Width);
+            Assert.Equal(145, form.TagTabs[0].listView_Scan.Columns[1].Width);
+            form.Close();
+        }
+
+        [Fact]
+        public void DragVariableTags_OntoTagNameBoxAndTagTab()
+        {
+            TagView_Main form = Ui.Start();
+            try
+            {
+                Ui.Load(form, Ui.SampleIni);
+                Ui.DoubleClick(form, Ui.Node(form, "Water", "Pages"));
+                TreeView tree = form.treeView_ProjectsAndTags;
+                var name = Ui.Field<TextBox>(form, "textBox_TagName");
+                cTagTab tab = form.TagTabs[0];
+                Func<TreeNode, object, string, DragDropEffects> dragNode = (node, target, handler) => Ui.DragDrop(tree,
+                    () => Ui.Call(form, "treeView_ProjectsAndTags_ItemDrag", tree, new ItemDragEventArgs(MouseButtons.Left, node)),
+                    target, handler + "_DragEnter", handler + "_DragDrop");
+
+                Assert.Equal(DragDropEffects.Copy, dragNode(Ui.Node(form, "Water", "Variable Tags", "Valve1"), form, "textBox_TagName"));
+                Assert.Equal("Valve1", name.Text);
+                Assert.Equal(DragDropEffects.None, dragNode(Ui.Node(form, "Water", "Pages", "Pumps"), form, "textBox_TagName"));
+                Assert.Equal(DragDropEffects.None, dragNode(Ui.Node(form, "Water"), tab, "listView_Scan"));
+                Assert.Equal("Valve1", name.Text);
+
+                dragNode(Ui.Node(form, "Water", "Pages", "Pumps", "Valve2"), tab, "listView_Scan");
+                var list = Ui.Field<ListView>(form, "listView_Filter");
+                form.treeView_ProjectsAndTags.SelectedNode = Ui.Node(form, "Water", "Variable Tags");
+                Ui.Field<TextBox>(form, "textBox_Filter").Text = "Pump?_Speed";
+                Ui.Call(form, "button_ApplyFilter_Click", null, EventArgs.Empty);
+                foreach (ListViewItem item in list.Items) item.Selected = true;
+                Func<object, string, DragDropEffects> dragRows = (target, handler) => Ui.DragDrop(list,
+                    () => Ui.Call(form, "listView_Filter_ItemDrag", list, new ItemDragEventArgs(MouseButtons.Left, list.Items[0])),
+                    target, handler + "_DragEnter", handler + "_DragDrop");
+                dragRows(tab, "listView_Scan");
+                Assert.Equal(new[] { "Pump1_Speed", "Pump2_Speed", "Valve2" },
+                    tab.listView_Scan.Items.Cast<ListViewItem>().Select(i => i.Text).OrderBy(t => t));
+                Assert.All(tab.listView_Scan.Items.Cast<ListViewItem>(), i => Assert.Equal("(not read)", i.SubItems[1].Text));
+                dragRows(form, "textBox_TagName");
+                Assert.StartsWith("Pump", name.Text);
+            }
+            finally { form.Close(); }
+        }
     }
 }
