@@ -92,18 +92,16 @@ int ctOpen(const char *sComputer, const char *sUser, const char *sPassword, int 
     return 0;
 }
 
+int ctListFree(int hList);
+
+/* Ends the connection, and frees the lists made through it. */
 int ctClose(int hCtAPI)
 {
     if (!connected(hCtAPI))
         return 0;
     for (int l = 1; l <= MAX_LISTS; l++) {
-        if (lists[l] == hCtAPI) {
-            for (int t = 1; t <= MAX_LIST_TAGS; t++) {
-                if (list_tags[t].list == l)
-                    list_tags[t].list = 0;
-            }
-            lists[l] = 0;
-        }
+        if (lists[l] == hCtAPI)
+            ctListFree(l);
     }
     connections[hCtAPI] = 0;
     return 1;
