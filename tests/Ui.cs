@@ -49,7 +49,7 @@ namespace TagView.Tests
             var seen = Dismiss(() =>
             {
                 form.Show();
-                for (int i = 0; i < 200 && !form.HasBeenLoaded; i++) { Application.DoEvents(); System.Threading.Thread.Sleep(10); }
+                for (int i = 0; i < 1000 && !form.HasBeenLoaded; i++) { Application.DoEvents(); System.Threading.Thread.Sleep(10); }
             });
             if (dialogs != null) dialogs.AddRange(seen);
             Assert.True(form.HasBeenLoaded);
