@@ -47,7 +47,7 @@ namespace TagView.Tests
             }
             finally { form.Close(); }
 
-            TagView_Main next = Ui.Start(null, false);
+            TagView_Main next = Ui.Start(false);
             Assert.Equal(3, next.treeView_ProjectsAndTags.Nodes[0].Nodes.Count);
             next.Close();
             next = Ui.Start();

@@ -41,17 +41,16 @@ namespace TagView.Tests
         /// Opens the main window as Main does, by default with the stored Citect.INI ignored, and waits for
         /// Shown (the licence notice, dismissed) to finish.
         /// </summary>
-        public static TagView_Main Start(List<string> dialogs = null, bool ignoreStoredIniFile = true)
+        public static TagView_Main Start(bool ignoreStoredIniFile = true)
         {
             typeof(TagView_Main).Assembly.GetType("TagView.TagView")
                 .GetField("bDontLoadCitectIniFileAtStartup").SetValue(null, ignoreStoredIniFile);
             var form = new TagView_Main();
-            var seen = Dismiss(() =>
+            Dismiss(() =>
             {
                 form.Show();
                 for (int i = 0; i < 1000 && !form.HasBeenLoaded; i++) { Application.DoEvents(); System.Threading.Thread.Sleep(10); }
             });
-            if (dialogs != null) dialogs.AddRange(seen);
             Assert.True(form.HasBeenLoaded);
             return form;
         }
