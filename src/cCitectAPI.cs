@@ -52,7 +52,7 @@ namespace TagView
         /// Module handle from LoadLibrary. It is nonzero only between a successful Initialize and
         /// Uninitialize.
         /// </summary>
-        public int hCtAPIDLL;
+        public IntPtr hCtAPIDLL;
         /// <summary>
         /// Connection handle from ctOpen. Open, Initialize and the list/tag calls treat 0 as "no
         /// connection".
@@ -80,7 +80,7 @@ namespace TagView
                 hCtAPIDLL = cHelper.LoadLibrary(sCitectBinPath + "\\CtAPI");
                 Directory.SetCurrentDirectory(s);
 
-                if (hCtAPIDLL != 0)
+                if (hCtAPIDLL != IntPtr.Zero)
                 {
                     // All entry points are bound only when the library loaded. If it did not load,
                     // the delegates stay unset and every wrapper is guarded by the hCtAPIDLL
@@ -112,16 +112,16 @@ namespace TagView
             Close();
 
             // The library is freed only after Close, because ctClose itself lives inside it.
-            if (hCtAPIDLL != 0)
+            if (hCtAPIDLL != IntPtr.Zero)
             {
                 cHelper.FreeLibrary(hCtAPIDLL);
-                hCtAPIDLL = 0;
+                hCtAPIDLL = IntPtr.Zero;
             }
         }
 
         public bool Open()
         {   
-            if (hCtAPIDLL == 0)
+            if (hCtAPIDLL == IntPtr.Zero)
                 return false;
 
             try
@@ -157,7 +157,7 @@ namespace TagView
 
         public bool TagRead(string sTag, ref string sValue)
         {
-            if (hCtAPIDLL == 0 || hCtAPI == 0)
+            if (hCtAPIDLL == IntPtr.Zero || hCtAPI == 0)
                 return false;
 
             bool bRetVal;
@@ -190,7 +190,7 @@ namespace TagView
 
         public bool TagWrite(string sTag, string sValue)
         {
-            if (hCtAPIDLL == 0 || hCtAPI == 0)
+            if (hCtAPIDLL == IntPtr.Zero || hCtAPI == 0)
                 return false;
 
             try
@@ -207,7 +207,7 @@ namespace TagView
         {
             int hList = 0;
 
-            if (hCtAPIDLL == 0 || hCtAPI == 0)
+            if (hCtAPIDLL == IntPtr.Zero || hCtAPI == 0)
                 return 0;
             
             try
@@ -228,7 +228,7 @@ namespace TagView
         /// </summary>
         public bool ListFree(int hList)
         {   
-            if (hCtAPIDLL == 0 || hCtAPI == 0 || hList == 0)
+            if (hCtAPIDLL == IntPtr.Zero || hCtAPI == 0 || hList == 0)
                 return false;
 
             try
@@ -248,7 +248,7 @@ namespace TagView
         {
             int hTag = 0;
             
-            if (hCtAPIDLL == 0 || hCtAPI == 0 || hList == 0)
+            if (hCtAPIDLL == IntPtr.Zero || hCtAPI == 0 || hList == 0)
                 return 0;
 
             try
@@ -265,7 +265,7 @@ namespace TagView
 
         public bool ListDelete(int hTag)
         {
-            if (hCtAPIDLL == 0 || hCtAPI == 0 || hTag == 0)
+            if (hCtAPIDLL == IntPtr.Zero || hCtAPI == 0 || hTag == 0)
                 return false;
 
             try
@@ -280,7 +280,7 @@ namespace TagView
 
         public bool ListRead(int hList)
         {
-            if (hCtAPIDLL == 0 || hCtAPI == 0 || hList == 0)
+            if (hCtAPIDLL == IntPtr.Zero || hCtAPI == 0 || hList == 0)
                 return false;
 
             try
@@ -297,7 +297,7 @@ namespace TagView
 
         public bool ListWrite(int hTag, string sValue)
         {
-            if (hCtAPIDLL == 0 || hCtAPI == 0 || hTag == 0)
+            if (hCtAPIDLL == IntPtr.Zero || hCtAPI == 0 || hTag == 0)
                 return false;
 
             try
@@ -312,7 +312,7 @@ namespace TagView
 
         public bool ListData(int hTag, ref string sValue)
         {
-            if (hCtAPIDLL == 0 || hCtAPI == 0 || hTag == 0)
+            if (hCtAPIDLL == IntPtr.Zero || hCtAPI == 0 || hTag == 0)
                 return false;
 
             bool bRetVal;
@@ -344,7 +344,7 @@ namespace TagView
 
         public bool CiCode(string sCmd, ref string sResult)
         {
-            if (hCtAPIDLL == 0 || hCtAPI == 0)
+            if (hCtAPIDLL == IntPtr.Zero || hCtAPI == 0)
                 return false;
 
             bool bRetVal;
@@ -379,7 +379,7 @@ namespace TagView
         /// </summary>
         public bool Close()
         {   
-            if (hCtAPIDLL == 0 || hCtAPI == 0)
+            if (hCtAPIDLL == IntPtr.Zero || hCtAPI == 0)
                 return false;
 
             try

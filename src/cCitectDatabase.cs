@@ -33,7 +33,7 @@ namespace TagView
         private string sCitectUserPath;
 
         private TagView_Main MainForm;
-        private int hDB3Utils;
+        private IntPtr hDB3Utils;
 
 
         /// <summary>
@@ -74,7 +74,7 @@ namespace TagView
                 this.hDB3Utils = cHelper.LoadLibrary(this.sCitectBinPath + "\\DB3Utils");
                 System.IO.Directory.SetCurrentDirectory(sCurrentDir);
 
-                if (this.hDB3Utils != 0)
+                if (this.hDB3Utils != IntPtr.Zero)
                 {
                     // Every later database call goes through these delegates, so they are only
                     // usable after Initialize returned true.
@@ -100,10 +100,10 @@ namespace TagView
         {
             // Shared by Initialize and the finalizer; resetting the handle to zero makes a second
             // call do nothing.
-            if (this.hDB3Utils != 0)
+            if (this.hDB3Utils != IntPtr.Zero)
             {
                 cHelper.FreeLibrary(this.hDB3Utils);
-                this.hDB3Utils = 0;
+                this.hDB3Utils = IntPtr.Zero;
             }
         }
 
@@ -132,7 +132,7 @@ namespace TagView
             // Cleared before the handle check, so without a loaded library the list stays empty.
             this.CitectProjects.Clear();
 
-            if (this.hDB3Utils == 0) return bReturnCode;
+            if (this.hDB3Utils == IntPtr.Zero) return bReturnCode;
 
             if (this.DbaOpen(this.sCitectUserPath + "\\Master.dbf", ref hDatabase, cCitectDatabase.DBA_MODE_SHARED) == 0)
             {
@@ -217,7 +217,7 @@ namespace TagView
             tvProjectsAndTags.Visible = false;
             VariableTagRootNode.Nodes.Clear();
 
-            if (this.hDB3Utils == 0) return bReturnCode;
+            if (this.hDB3Utils == IntPtr.Zero) return bReturnCode;
 
             // The project path is joined without a separator, so the stored PATH is expected to
             // end with one.
@@ -310,7 +310,7 @@ namespace TagView
             tvProjectsAndTags.Visible = false;
             PageRootNode.Nodes.Clear();
 
-            if (this.hDB3Utils == 0) return bReturnCode;
+            if (this.hDB3Utils == IntPtr.Zero) return bReturnCode;
 
             if (this.DbaOpen(Project.sProjectPath + "Pages.dbf", ref hDatabase_Pages, cCitectDatabase.DBA_MODE_SHARED) == 0)
             {

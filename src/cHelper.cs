@@ -6,11 +6,11 @@ namespace TagView
     public partial class cHelper
     {
         [DllImport("kernel32", CharSet = CharSet.Ansi)]
-        public static extern int LoadLibrary([MarshalAs(UnmanagedType.LPStr)]string lpLibFileName);
+        public static extern IntPtr LoadLibrary([MarshalAs(UnmanagedType.LPStr)]string lpLibFileName);
         [DllImport("kernel32", CharSet = CharSet.Ansi)]
-        public static extern IntPtr GetProcAddress(int hModule, [MarshalAs(UnmanagedType.LPStr)]string lpProcName);
+        public static extern IntPtr GetProcAddress(IntPtr hModule, [MarshalAs(UnmanagedType.LPStr)]string lpProcName);
         [DllImport("kernel32")]
-        public static extern bool FreeLibrary(int hModule);
+        public static extern bool FreeLibrary(IntPtr hModule);
 
         /// <summary>
         /// Returns the field at a zero-based position in a string split by the delimiter, or ""

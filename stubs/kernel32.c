@@ -12,11 +12,6 @@
 #include <stdlib.h>
 #include <string.h>
 
-#define MAX_MODULES 64
-
-/* The callers keep module handles in an int: hand out small numbers, never the pointer. */
-static void *modules[MAX_MODULES + 1];
-
 /* Backslashes become '/'; with_dll appends ".dll" when the file name has no extension. */
 static char *linux_path(const char *path, int with_dll)
 {
@@ -30,37 +25,23 @@ static char *linux_path(const char *path, int with_dll)
     return p;
 }
 
-int LoadLibrary(const char *lpLibFileName)
+/* The module handle is the dlopen handle, a pointer, as on Windows. */
+void *LoadLibrary(const char *lpLibFileName)
 {
     char *path = linux_path(lpLibFileName, 1);
     void *h = dlopen(path, RTLD_NOW | RTLD_LOCAL);
     free(path);
-    if (!h)
-        return 0;
-    for (int i = 1; i <= MAX_MODULES; i++) {
-        if (!modules[i]) {
-            modules[i] = h;
-            return i;
-        }
-    }
-    dlclose(h);
-    return 0;
+    return h;
 }
 
-void *GetProcAddress(int hModule, const char *lpProcName)
+void *GetProcAddress(void *hModule, const char *lpProcName)
 {
-    if (hModule < 1 || hModule > MAX_MODULES || !modules[hModule])
-        return NULL;
-    return dlsym(modules[hModule], lpProcName);
+    return hModule ? dlsym(hModule, lpProcName) : NULL;
 }
 
-int FreeLibrary(int hModule)
+int FreeLibrary(void *hModule)
 {
-    if (hModule < 1 || hModule > MAX_MODULES || !modules[hModule])
-        return 0;
-    dlclose(modules[hModule]);
-    modules[hModule] = NULL;
-    return 1;
+    return hModule && dlclose(hModule) == 0;
 }
 
 /* UTF-16 (2-byte units) to UTF-8, and back; NULL stays NULL. */

@@ -200,8 +200,8 @@ namespace TagView.Tests
             TagView_Main form = StartWithSample();
             Assert.True(form.CitectAPI.IsCitectOnline());
             form.Close();
-            Assert.Equal(0, form.CitectAPI.hCtAPIDLL);
-            Assert.Equal(0, Ui.Field<int>(form.CitectDatabase, "hDB3Utils"));
+            Assert.Equal(IntPtr.Zero, form.CitectAPI.hCtAPIDLL);
+            Assert.Equal(IntPtr.Zero, Ui.Field<IntPtr>(form.CitectDatabase, "hDB3Utils"));
             Assert.False(form.CitectAPI.IsCitectOnline());
         }
 
