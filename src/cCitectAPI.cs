@@ -390,6 +390,10 @@ namespace TagView
             {
                 return false;
             }
+            finally
+            {
+                hCtAPI = 0;
+            }
         }
     }
 }

@@ -236,6 +236,9 @@ namespace TagView.Tests
             Assert.True(api.ListFree(list));
             Assert.False(api.ListRead(list));
 
+            Assert.True(api.Close());
+            Assert.False(api.IsOpen());
+            Assert.False(api.Close());
             api.Uninitialize();
             Assert.False(api.TagRead("Pump1_Speed", ref value));
             Assert.Equal(0, api.ListNew());
