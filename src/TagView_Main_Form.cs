@@ -334,6 +334,7 @@ namespace TagView
 			{
 				DragDropSourceNode = null;
 			}
+			DragDropSourceItems = null;
 
       // Tell Windows to handle Drop/Drag event
       this.DoDragDrop(e.Item, DragDropSourceNode == null ? DragDropEffects.None : DragDropEffects.Copy);
@@ -344,6 +345,7 @@ namespace TagView
 			// SelectedItems is a live view of the selection, not a copy, so it is read again when
 			// the drop happens.
 			DragDropSourceItems = ((ListView)sender).SelectedItems;
+			DragDropSourceNode = null;
 
       // Tell Windows to handle Drop/Drag event
       this.DoDragDrop(e.Item, DragDropSourceItems == null ? DragDropEffects.None : DragDropEffects.Copy);

@@ -198,6 +198,9 @@ namespace TagView.Tests
                 Assert.All(tab.listView_Scan.Items.Cast<ListViewItem>(), i => Assert.Equal("(not read)", i.SubItems[1].Text));
                 dragRows(form, "textBox_TagName");
                 Assert.StartsWith("Pump", name.Text);
+                dragRows(null, null);
+                dragNode(Ui.Node(form, "Water", "Variable Tags", "Valve1"), form, "textBox_TagName");
+                Assert.Equal("Valve1", name.Text);
             }
             finally { form.Close(); }
         }

@@ -83,7 +83,7 @@ namespace TagView.Tests
 
         /// <summary>
         /// Starts a drag as the source's ItemDrag handler does, with the mouse button released at
-        /// once (Mono's drag loop runs until then), then drops on the target's handlers.
+        /// once (Mono's drag loop runs until then), then drops on the target's handlers (none: no target).
         /// </summary>
         public static DragDropEffects DragDrop(Control source, Action itemDrag, object target, string enter, string drop)
         {
@@ -93,6 +93,7 @@ namespace TagView.Tests
                 new[] { typeof(IntPtr), msg, typeof(IntPtr), typeof(IntPtr) }, null)
                 .Invoke(null, new object[] { source.Handle, Enum.ToObject(msg, 0x0202), IntPtr.Zero, IntPtr.Zero });
             itemDrag();
+            if (target == null) return DragDropEffects.None;   // dropped where no control takes it
             var e = new DragEventArgs(new DataObject(), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.None);
             Call(target, enter, target, e);
             if (e.Effect != DragDropEffects.None)
