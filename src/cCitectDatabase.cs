@@ -115,9 +115,9 @@ namespace TagView
         {
             IntPtr ptrString = IntPtr.Zero;
             this.DbaFldNameGetDataPtr(hDatabase, sFieldName, ref ptrString);
-            String sString = Marshal.PtrToStringAnsi(ptrString);
+            String sString = Marshal.PtrToStringAnsi(ptrString) ?? "";
 
-            // Callers test Length on the result, so blank fields count as empty.
+            // Callers test Length on the result, so blank or missing fields count as empty.
             return sString.Trim();
         }
 

@@ -87,12 +87,11 @@ short DbaNextRec(short hDatabase)
     return db ? seek(db, db->record + 1) : 1;
 }
 
-/* Points ptrString at the field's text in the current record ("" and non-zero when absent). */
+/* Points ptrString at the field's text in the current record; non-zero, pointer untouched, when absent. */
 short DbaFldNameGetDataPtr(short hDatabase, const char *sFieldName, const char **ptrString)
 {
     Database *db = database(hDatabase);
     int field = db ? DBFGetFieldIndex(db->dbf, sFieldName) : -1;
-    *ptrString = "";
     if (field < 0 || db->record < 0 || db->record >= DBFGetRecordCount(db->dbf))
         return 1;
     const char *text = DBFReadStringAttribute(db->dbf, db->record, field);

@@ -93,9 +93,10 @@ namespace TagView.Tests
                 Assert.Equal(new[] { "Flow_In", "Level_Tank1", "Level_Tank2", "Pump1_Speed" }, Texts(Ui.Node(form, "Water", "Pages", "Overview")));
                 Assert.Equal(new[] { "Pump2_Run", "Pump2_Speed", "Valve2" }, Texts(Ui.Node(form, "Water", "Pages", "Pumps")));
 
-                // Under the cap no warning; a project folder without Variable.dbf loads nothing
+                // Under the cap no warning, fields the file lacks are empty; a project folder without Variable.dbf loads nothing
                 Assert.Empty(Ui.DoubleClick(form, Ui.Node(form, "Boiler", "Variable Tags")));
                 Assert.Equal(3, Ui.Node(form, "Boiler", "Variable Tags").Nodes.Count);
+                Assert.EndsWith("Eng_Units:\tdegC\r\nFormat:\t\r\nComment:\t", Ui.Node(form, "Boiler", "Variable Tags", "Boiler_Temp").ToolTipText);
                 Assert.Empty(Ui.DoubleClick(form, Ui.Node(form, "Archive", "Pages")));
                 Assert.Empty(Ui.Node(form, "Archive", "Variable Tags").Nodes);
                 Assert.Empty(Ui.Node(form, "Archive", "Pages").Nodes);
