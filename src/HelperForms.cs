@@ -49,10 +49,13 @@ namespace TagView
             form.CancelButton = buttonCancel;
 
             DialogResult dialogResult = form.ShowDialog();
+            // The typed text is kept before the form is disposed, which disposes its controls too.
+            string sText = textBox.Text;
+            form.Dispose();
 
             if (dialogResult == DialogResult.OK)
             {
-                return textBox.Text;
+                return sText;
             }
             else
             {
