@@ -75,9 +75,16 @@ namespace TagView
                 // The current directory is switched to the bin folder while loading. Windows also
                 // searches the current directory, so the library's own dependent DLLs can be found
                 // next to it. The original directory is restored right after.
+                // A bin folder that cannot be entered leaves the library unloaded.
                 string s = Directory.GetCurrentDirectory();
-                Directory.SetCurrentDirectory(sCitectBinPath);
-                hCtAPIDLL = cHelper.LoadLibrary(sCitectBinPath + "\\CtAPI");
+                try
+                {
+                    Directory.SetCurrentDirectory(sCitectBinPath);
+                    hCtAPIDLL = cHelper.LoadLibrary(sCitectBinPath + "\\CtAPI");
+                }
+                catch (System.Exception)
+                {
+                }
                 Directory.SetCurrentDirectory(s);
 
                 if (hCtAPIDLL != IntPtr.Zero)

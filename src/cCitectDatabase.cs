@@ -67,11 +67,17 @@ namespace TagView
             if (this.sCitectBinPath.Length > 0)
             {
                 String sCurrentDir = System.IO.Directory.GetCurrentDirectory();
-                System.IO.Directory.SetCurrentDirectory(this.sCitectBinPath);
                 // DB3Utils is loaded with the bin folder as the current directory so the DLLs it
                 // depends on resolve from there; the previous directory is restored straight
-                // after.
-                this.hDB3Utils = cHelper.LoadLibrary(this.sCitectBinPath + "\\DB3Utils");
+                // after. A bin folder that cannot be entered leaves the library unloaded.
+                try
+                {
+                    System.IO.Directory.SetCurrentDirectory(this.sCitectBinPath);
+                    this.hDB3Utils = cHelper.LoadLibrary(this.sCitectBinPath + "\\DB3Utils");
+                }
+                catch (System.Exception)
+                {
+                }
                 System.IO.Directory.SetCurrentDirectory(sCurrentDir);
 
                 if (this.hDB3Utils != IntPtr.Zero)
