@@ -223,7 +223,7 @@ namespace TagView
             tvProjectsAndTags.Visible = false;
             VariableTagRootNode.Nodes.Clear();
 
-            if (this.hDB3Utils == IntPtr.Zero) return bReturnCode;
+            if (this.hDB3Utils == IntPtr.Zero) { tvProjectsAndTags.Visible = true; return bReturnCode; }
 
             // The project path is joined without a separator, so the stored PATH is expected to
             // end with one.
@@ -279,7 +279,7 @@ namespace TagView
             // Set even when the file failed to open, so a failed load is not retried for this
             // project.
             Project.bVariableDbfTagsAreAlreadyLoaded = true;
-            this.MainForm.toolStripStatusLabel_Info.Text = iRecords.ToString() + " tags where loaded";
+            this.MainForm.toolStripStatusLabel_Info.Text = iTagCount.ToString() + " tags where loaded";
             this.MainForm.toolStripProgressBar_Load.Value = this.MainForm.toolStripProgressBar_Load.Maximum;
 
             tvProjectsAndTags.Visible = true;
@@ -316,7 +316,7 @@ namespace TagView
             tvProjectsAndTags.Visible = false;
             PageRootNode.Nodes.Clear();
 
-            if (this.hDB3Utils == IntPtr.Zero) return bReturnCode;
+            if (this.hDB3Utils == IntPtr.Zero) { tvProjectsAndTags.Visible = true; return bReturnCode; }
 
             if (this.DbaOpen(Project.sProjectPath + "Pages.dbf", ref hDatabase_Pages, cCitectDatabase.DBA_MODE_SHARED) == 0)
             {

@@ -39,7 +39,7 @@ namespace TagView
                 "\r\nEng_Zero:\t" + sEng_Zero +
                 "\r\nEng_Full:\t" + sEng_Full +
                 "\r\nEng_Units:\t" + sEng_Units +
-                "\r\nFormat:\t" + sFormat +
+                "\r\nFormat:\t\t" + sFormat +
                 "\r\nComment:\t" + sComment;
             return sToolTipText;
         }

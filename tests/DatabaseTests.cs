@@ -85,7 +85,7 @@ namespace TagView.Tests
                     "Pump2_Run", "Pump2_Speed", "Valve1", "Valve2" }, Texts(variables));
                 Assert.StartsWith("Name:\t\tPump1_Speed\r\nType:\t\tINT\r\nUnit:\t\tPLC1\r\nAddr:\t\tD100",
                     variables.Nodes.Cast<TreeNode>().Single(n => n.Text == "Pump1_Speed").ToolTipText);
-                Assert.EndsWith("Format:\t\r\nComment:\tPump 1 running",
+                Assert.EndsWith("Format:\t\t\r\nComment:\tPump 1 running",
                     variables.Nodes.Cast<TreeNode>().Single(n => n.Text == "Pump1_Run").ToolTipText);
 
                 Assert.Equal(new[] { "Overview", "Pumps" }, Texts(Ui.Node(form, "Water", "Pages")));
@@ -96,7 +96,7 @@ namespace TagView.Tests
                 // Under the cap no warning, fields the file lacks are empty; a project folder without Variable.dbf loads nothing
                 Assert.Empty(Ui.DoubleClick(form, Ui.Node(form, "Boiler", "Variable Tags")));
                 Assert.Equal(3, Ui.Node(form, "Boiler", "Variable Tags").Nodes.Count);
-                Assert.EndsWith("Eng_Units:\tdegC\r\nFormat:\t\r\nComment:\t", Ui.Node(form, "Boiler", "Variable Tags", "Boiler_Temp").ToolTipText);
+                Assert.EndsWith("Eng_Units:\tdegC\r\nFormat:\t\t\r\nComment:\t", Ui.Node(form, "Boiler", "Variable Tags", "Boiler_Temp").ToolTipText);
                 Assert.Empty(Ui.DoubleClick(form, Ui.Node(form, "Archive", "Pages")));
                 Assert.Empty(Ui.Node(form, "Archive", "Variable Tags").Nodes);
                 Assert.Empty(Ui.Node(form, "Archive", "Pages").Nodes);
