@@ -122,8 +122,8 @@ namespace TagView
 		}
 
 		/// <summary>
-		/// Reloads the tags under a project root (type 4) or a variable folder (type 3) from its
-		/// Citect.INI, then expands the node; other node types are only expanded.
+		/// Reloads the tags under a Pages root or a Variable Tags root from the project's dBase
+		/// files, then expands the node; other node types are only expanded.
 		/// </summary>
 		private void ReloadDatabaseTags(TreeNode Node)
 		{
@@ -138,12 +138,12 @@ namespace TagView
 
       switch (NodeTag.NodeType)
       {
-        case 4: // if Project root, always reload project Citect.INI ([Variables] section)
+        case cNodeTag.NODETYPE_PAGE_ROOT: // Pages need the variable tags loaded first
           CitectDatabase.LoadCitectVariableTags(treeView_ProjectsAndTags, NodeTag.Project);
           CitectDatabase.LoadCitectPagesAndLookupTags(treeView_ProjectsAndTags, NodeTag.Project);
           break;
 
-        case 3: // if Variable folder, always reload project Citect.INI ([Variables] section)
+        case cNodeTag.NODETYPE_VARIABLETAG_ROOT:
           CitectDatabase.LoadCitectVariableTags(treeView_ProjectsAndTags, NodeTag.Project);
           break;
       }
@@ -167,10 +167,10 @@ namespace TagView
         return;
       ntNode = (cNodeTag)tnTopNode.Tag;
 
-      // Refresh references to loaded tags (in case user have added/deleted in his Citect project) for the current node (and if PBC selected, its pages)
+      // Refresh references to loaded tags (in case user have added/deleted in his Citect project) for the current node (and if Pages selected, its pages)
       switch (ntNode.NodeType)
       {
-        case 1: // Refresh references for Project list
+        case cNodeTag.NODETYPE_ROOT: // Refresh references for Project list
           foreach (TreeNode node in tnTopNode.Nodes)
           {
             cNodeTag nodeProject = (cNodeTag)node.Tag;
@@ -179,12 +179,12 @@ namespace TagView
           }
           break;
 
-        case 3: // Refresh current node only for variable lists
+        case cNodeTag.NODETYPE_VARIABLETAG_ROOT: // Refresh current node only for variable lists
           CitectDatabase.LoadCitectVariableTags(treeView_ProjectsAndTags, ntNode.Project);
           break;
 
-        case 2:
-        case 4: // Refresh pages and lookup tags with project
+        case cNodeTag.NODETYPE_PROJECT:
+        case cNodeTag.NODETYPE_PAGE_ROOT: // Refresh pages and lookup tags with project
           CitectDatabase.LoadCitectVariableTags(treeView_ProjectsAndTags, ntNode.Project);
           CitectDatabase.LoadCitectPagesAndLookupTags(treeView_ProjectsAndTags, ntNode.Project);
           break;
@@ -201,7 +201,7 @@ namespace TagView
       // Match the filter
 			switch (ntNode.NodeType)
 			{
-				case 1:		// Language
+				case cNodeTag.NODETYPE_ROOT:
 					foreach (TreeNode node in tnTopNode.Nodes)
 					{
 						cNodeTag nodeProject = (cNodeTag)node.Tag;
@@ -209,24 +209,24 @@ namespace TagView
 					}
 					break;
 
-				case 2:		// Project
-				case 3:		// Variable Root
-				case 5:		// Project Variable folder
+				case cNodeTag.NODETYPE_PROJECT:
+				case cNodeTag.NODETYPE_VARIABLETAG_ROOT:
+				case cNodeTag.NODETYPE_VARIABLETAG:
 					MatchTagsInNodeCollection(ntNode.Project.VariableTagRoot.Nodes);
 					break;
 
-				case 4:		// pbc
+				case cNodeTag.NODETYPE_PAGE_ROOT:
 					foreach (TreeNode node in tnTopNode.Nodes)
 					{
 						MatchTagsInNodeCollection(node.Nodes);
 					}
 					break;
 
-				case 6:		// page
+				case cNodeTag.NODETYPE_PAGE:
 					MatchTagsInNodeCollection(tnTopNode.Nodes);
 					break;
 
-				case 7:		// Project lookup tags
+				case cNodeTag.NODETYPE_PAGE_VARIABLETAG:
 					// A lookup tag matches against its siblings, so every tag under the same
 					// parent is searched, not only the dragged one.
 					MatchTagsInNodeCollection(tnTopNode.Parent.Nodes);
@@ -324,9 +324,9 @@ namespace TagView
 			tn = (TreeNode)e.Item;
 			nt = ((cNodeTag)tn.Tag);
 
-			// Only type 5 and type 7 nodes can be dragged; any other node starts a drag with
-			// effect None and clears DragDropSourceNode.
-			if ((nt.NodeType == 5) || (nt.NodeType == 7))
+			// Only variable tag nodes, under Variable Tags or under a page, can be dragged; any
+			// other node starts a drag with effect None and clears DragDropSourceNode.
+			if ((nt.NodeType == cNodeTag.NODETYPE_VARIABLETAG) || (nt.NodeType == cNodeTag.NODETYPE_PAGE_VARIABLETAG))
 			{	 // Variable
 				DragDropSourceNode = tn;
 			}

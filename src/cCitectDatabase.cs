@@ -175,19 +175,19 @@ namespace TagView
                 tvProjectsAndTags.Nodes.Clear();
                 TreeNode rootNode = tvProjectsAndTags.Nodes.Add(this.sCitectUserPath);
                 rootNode.SelectedImageIndex = rootNode.ImageIndex = 1;
-                rootNode.Tag = new cNodeTag(1);
+                rootNode.Tag = new cNodeTag(cNodeTag.NODETYPE_ROOT);
                 foreach (cProject Project in this.CitectProjects)
                 {
                     TreeNode ProjectNode = rootNode.Nodes.Add(Project.sProjectName);
-                    ProjectNode.Tag = new cNodeTag(2, Project);
+                    ProjectNode.Tag = new cNodeTag(cNodeTag.NODETYPE_PROJECT, Project);
 
                     Project.VariableTagRoot = ProjectNode.Nodes.Add("Variable Tags");
                     Project.VariableTagRoot.SelectedImageIndex = Project.VariableTagRoot.ImageIndex = 2;
-                    Project.VariableTagRoot.Tag  = new cNodeTag(3, Project);
+                    Project.VariableTagRoot.Tag  = new cNodeTag(cNodeTag.NODETYPE_VARIABLETAG_ROOT, Project);
 
                     Project.PageRootNode = ProjectNode.Nodes.Add("Pages");
                     Project.PageRootNode.SelectedImageIndex = Project.PageRootNode.ImageIndex = 1;
-                    Project.PageRootNode.Tag = new cNodeTag(4, Project);
+                    Project.PageRootNode.Tag = new cNodeTag(cNodeTag.NODETYPE_PAGE_ROOT, Project);
 
                 }
                 // Sorting happens after the child nodes are added so projects show alphabetically.
@@ -262,7 +262,7 @@ namespace TagView
                             TreeNode TagNode = VariableTagRootNode.Nodes.Add(VariableDbfTag.sName, VariableDbfTag.sName);
                             TagNode.SelectedImageIndex = TagNode.ImageIndex = 3;
                             TagNode.ToolTipText = VariableDbfTag.CreateToolTip();
-                            TagNode.Tag = new cNodeTag(5, Project, VariableDbfTag);
+                            TagNode.Tag = new cNodeTag(cNodeTag.NODETYPE_VARIABLETAG, Project, VariableDbfTag);
 
                             iTagCount++;
                             this.MainForm.toolStripProgressBar_Load.Value = iTagCount;
@@ -329,7 +329,7 @@ namespace TagView
                         {
                             TreeNode PageNode = PageRootNode.Nodes.Add(sPageName);
                             PageNode.SelectedImageIndex = PageNode.ImageIndex = 1;
-                            PageNode.Tag = new cNodeTag(6, Project);
+                            PageNode.Tag = new cNodeTag(cNodeTag.NODETYPE_PAGE, Project);
                         }
                     } while (this.DbaNextRec(hDatabase_Pages) == 0);
                 }
@@ -416,7 +416,7 @@ namespace TagView
                                                         {	// tag found in VariableDbfTags
                                                             TreeNode PageTagNode = PageNode.Nodes.Add(sTag, VariableDbfTag.sName);
                                                             PageTagNode.SelectedImageIndex = PageTagNode.ImageIndex = 3;
-                                                            PageTagNode.Tag = new cNodeTag(7, Project, VariableDbfTag);
+                                                            PageTagNode.Tag = new cNodeTag(cNodeTag.NODETYPE_PAGE_VARIABLETAG, Project, VariableDbfTag);
                                                             break;
                                                         } // if (sTag.Equals(VariableDbfTag.sName))
                                                     } // foreach (cVariableDbfTag VariableDbfTag in Project.VariableDbfTags)

@@ -8,10 +8,6 @@ namespace TagView
     public class cNodeTag
     {
         public const int NODETYPE_UNKNOWN = 0;
-        /// <summary>
-        /// These match the literal numbers passed to cNodeTag in CitectDatabase.cs, so both must
-        /// change together.
-        /// </summary>
         public const int NODETYPE_ROOT = 1;
         public const int NODETYPE_PROJECT = 2;
         public const int NODETYPE_VARIABLETAG_ROOT = 3;
