@@ -59,7 +59,6 @@ namespace TagView
 		private void ToolStripMenuItem_File_SelectCitectINI_Click(object sender, EventArgs e)
 		{
 			string sCitectIniFile = GetStoredCitectIniFile();
-			int iCount = sCitectIniFile.Length;
 			OpenFileDialog dlgSelectFile = new OpenFileDialog();
 
 			dlgSelectFile.FileName = sCitectIniFile;
@@ -371,7 +370,7 @@ namespace TagView
 				{
 					// Only the first selected row is used when several rows are dropped on the
 					// single-tag box.
-					cVariableDbfTag vdt = (cVariableDbfTag)((DragDropSourceItems)[0].Tag);
+					cVariableDbfTag vdt = (cVariableDbfTag)DragDropSourceItems[0].Tag;
 					textBox_TagName.Text = vdt.sName;
 					textBox_TagName.Tag = vdt;
         }
@@ -402,14 +401,14 @@ namespace TagView
 
 		private void button_TagRead_Click(object sender, EventArgs e)
 		{
-			string sValue=""; ;
+			string sValue = "";
 
 			textBox_Value.Text = sValue;
 			// Refresh shows the cleared box before TagRead runs, so a stale value is not on screen
 			// while the read is in progress.
 			textBox_Value.Refresh();
 
-			bool bResult = CitectAPI.TagRead(textBox_TagName.Text, ref sValue);
+			CitectAPI.TagRead(textBox_TagName.Text, ref sValue);
 			textBox_Value.Text = sValue;
 		}
 	
@@ -462,8 +461,8 @@ namespace TagView
 
 		private void textBox_Filter_KeyPress(object sender, KeyPressEventArgs e)
 		{
-			// Character 13 is Enter; Handled stops the TextBox from beeping or inserting the key.
-			if (e.KeyChar == (char)13)
+			// '\r' is Enter; Handled stops the TextBox from beeping or inserting the key.
+			if (e.KeyChar == '\r')
 			{
 				button_ApplyFilter_Click(sender, new EventArgs());
 				e.Handled = true;

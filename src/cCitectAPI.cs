@@ -358,9 +358,8 @@ namespace TagView
             StringBuilder s = new StringBuilder(255);
             try
             {
-                // The literal 255 must match the StringBuilder capacity above. The window handle
-                // and mode are both passed as 0.
-                if (ctCicode(hCtAPI, sCmd, 0, 0, s, 255, 0) != 0)
+                // The window handle and mode are both passed as 0.
+                if (ctCicode(hCtAPI, sCmd, 0, 0, s, s.Capacity, 0) != 0)
                 {
                     sResult = s.ToString();
                     sResult = sResult.Trim();

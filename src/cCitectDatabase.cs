@@ -242,8 +242,7 @@ namespace TagView
                         String sVariableTagName = this.GetFieldData(hDatabase, "NAME");
                         if (sVariableTagName.Length > 0)
                         {
-                            cVariableDbfTag VariableDbfTag = new cVariableDbfTag(this.GetFieldData(hDatabase, "NAME"));
-                            VariableDbfTag.sName = this.GetFieldData(hDatabase, "NAME");
+                            cVariableDbfTag VariableDbfTag = new cVariableDbfTag(sVariableTagName);
                             VariableDbfTag.sType = this.GetFieldData(hDatabase, "TYPE");
                             VariableDbfTag.sUnit = this.GetFieldData(hDatabase, "UNIT");
                             VariableDbfTag.sAddr = this.GetFieldData(hDatabase, "ADDR");

@@ -18,10 +18,7 @@ namespace TagView
         /// </summary>
         public static string Item(string sString, int iItem, char chDelimiter)
         {
-            string[] strArray;
-            char[] chArray;
-            chArray = new Char[] { chDelimiter };
-            strArray = sString.Split(chArray);
+            string[] strArray = sString.Split(chDelimiter);
             if (strArray.GetLength(0) > iItem)
             {
                 return strArray[iItem];
