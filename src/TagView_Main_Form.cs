@@ -429,7 +429,7 @@ namespace TagView
 		private void timer_System_Tick(object sender, EventArgs e)
 		{
 			// The elapsed time is added up in timer intervals, so the online check runs roughly
-			// every 2000 ms however often the timer ticks, while the tabs are still cleaned up on
+			// every 2000 ms however often the timer ticks, while each tab gets its scan tick on
 			// every tick.
 			iCitectRefreshTimer += timer_System.Interval;
 
@@ -455,7 +455,7 @@ namespace TagView
 			// Process each tag tab
 			foreach (cTagTab tab in TagTabs)
 			{
-				tab.CleanUp(timer_System.Interval);
+				tab.ScanTick(timer_System.Interval);
 			}
 		}
 
@@ -480,54 +480,54 @@ namespace TagView
 			TagTabs.Add(new cTagTab(this));
 
 			// Save/Load column info
-			ColumnHeader colAdrd;
+			ColumnHeader colHeader;
 
-			colAdrd = new ColumnHeader();
+			colHeader = new ColumnHeader();
 			// The columns are built in the same order as the subitems added in
 			// MatchTagsInNodeCollection, and the saved widths are keyed by column index, so
 			// reordering columns also changes which width each one gets.
-			colAdrd.Name = colAdrd.Text = "Name";
-			listView_Filter.Columns.Add(colAdrd);
+			colHeader.Name = colHeader.Text = "Name";
+			listView_Filter.Columns.Add(colHeader);
 
-			colAdrd = new ColumnHeader();
-			colAdrd.Name = colAdrd.Text = "Type";
-			listView_Filter.Columns.Add(colAdrd);
+			colHeader = new ColumnHeader();
+			colHeader.Name = colHeader.Text = "Type";
+			listView_Filter.Columns.Add(colHeader);
 
-			colAdrd = new ColumnHeader();
-			colAdrd.Name = colAdrd.Text = "Unit";
-			listView_Filter.Columns.Add(colAdrd);
+			colHeader = new ColumnHeader();
+			colHeader.Name = colHeader.Text = "Unit";
+			listView_Filter.Columns.Add(colHeader);
 
-			colAdrd = new ColumnHeader();
-			colAdrd.Name = colAdrd.Text = "Addr";
-			listView_Filter.Columns.Add(colAdrd);
+			colHeader = new ColumnHeader();
+			colHeader.Name = colHeader.Text = "Addr";
+			listView_Filter.Columns.Add(colHeader);
 
-			colAdrd = new ColumnHeader();
-			colAdrd.Name = colAdrd.Text = "Raw_Zero";
-			listView_Filter.Columns.Add(colAdrd);
+			colHeader = new ColumnHeader();
+			colHeader.Name = colHeader.Text = "Raw_Zero";
+			listView_Filter.Columns.Add(colHeader);
 
-			colAdrd = new ColumnHeader();
-			colAdrd.Name = colAdrd.Text = "Raw_Full";
-			listView_Filter.Columns.Add(colAdrd);
+			colHeader = new ColumnHeader();
+			colHeader.Name = colHeader.Text = "Raw_Full";
+			listView_Filter.Columns.Add(colHeader);
 
-			colAdrd = new ColumnHeader();
-			colAdrd.Name = colAdrd.Text = "Eng_Zero";
-			listView_Filter.Columns.Add(colAdrd);
+			colHeader = new ColumnHeader();
+			colHeader.Name = colHeader.Text = "Eng_Zero";
+			listView_Filter.Columns.Add(colHeader);
 
-			colAdrd = new ColumnHeader();
-			colAdrd.Name = colAdrd.Text = "Eng_Full";
-			listView_Filter.Columns.Add(colAdrd);
+			colHeader = new ColumnHeader();
+			colHeader.Name = colHeader.Text = "Eng_Full";
+			listView_Filter.Columns.Add(colHeader);
 
-			colAdrd = new ColumnHeader();
-			colAdrd.Name = colAdrd.Text = "Eng_Units";
-			listView_Filter.Columns.Add(colAdrd);
+			colHeader = new ColumnHeader();
+			colHeader.Name = colHeader.Text = "Eng_Units";
+			listView_Filter.Columns.Add(colHeader);
 
-			colAdrd = new ColumnHeader();
-			colAdrd.Name = colAdrd.Text = "Format";
-			listView_Filter.Columns.Add(colAdrd);
+			colHeader = new ColumnHeader();
+			colHeader.Name = colHeader.Text = "Format";
+			listView_Filter.Columns.Add(colHeader);
 
-			colAdrd = new ColumnHeader();
-			colAdrd.Name = colAdrd.Text = "Comment";
-			listView_Filter.Columns.Add(colAdrd);
+			colHeader = new ColumnHeader();
+			colHeader.Name = colHeader.Text = "Comment";
+			listView_Filter.Columns.Add(colHeader);
 			
 			foreach (ColumnHeader col in listView_Filter.Columns)
 			{
@@ -670,8 +670,8 @@ namespace TagView
 /// <param name="e"></param>
 		private void toolStripMenuItem_File_ReloadOpenProjects_Click(object sender, EventArgs e)
 		{
-			// For each language node
-			foreach (TreeNode tnLanguage in treeView_ProjectsAndTags.Nodes)
+			// For each root node
+			foreach (TreeNode tnRoot in treeView_ProjectsAndTags.Nodes)
 			{
 			}
 		}

@@ -241,8 +241,8 @@ namespace TagView
             li.SubItems.Add(VariableDbfTag.sEng_Units);
             li.SubItems.Add(VariableDbfTag.sFormat);
             li.SubItems.Add(VariableDbfTag.sComment);
-            // Sets both icons to Blank until the first read.
-            li.StateImageIndex = li.ImageIndex = 3; // Blank
+            // Sets both icons to Tag until the first read.
+            li.StateImageIndex = li.ImageIndex = 3; // Tag
             li.Tag = VariableDbfTag;
             listView_Scan.Items.Add(li);
             // Newly added rows stay selected, so "read now" can act on them at once.
@@ -327,7 +327,7 @@ namespace TagView
         /// one cyclic read runs and the counter restarts. Example: with 1000 ms and 250 ms ticks,
         /// every fourth call reads.
         /// </summary>
-        public void CleanUp(int ElapsedMilliseconds)
+        public void ScanTick(int ElapsedMilliseconds)
         {
             ScanTimer += ElapsedMilliseconds;
 

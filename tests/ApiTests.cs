@@ -152,9 +152,9 @@ namespace TagView.Tests
                 Assert.Equal("List scans:1, Succeeded Tags:1, Failed Tags:1", statistics.Text);
                 form.CitectAPI.TagWrite("Pump1_Speed", "2");
                 form.CitectAPI.TagWrite("Valve1", "ON");
-                tab.CleanUp(59900);
+                tab.ScanTick(59900);
                 Assert.Equal("Pump1_Speed=1/6", Values(tab)[0]);
-                tab.CleanUp(100);
+                tab.ScanTick(100);
                 Assert.Equal(new[] { "Pump1_Speed=2/6", "Valve1=ON/6" }, Values(tab));
                 Assert.Equal("List scans:2, Succeeded Tags:2, Failed Tags:0", statistics.Text);
 
@@ -165,16 +165,16 @@ namespace TagView.Tests
                 intervals.Single(i => i.Text == "1 s").PerformClick();
                 Assert.Equal(new[] { "1 s" }, intervals.Where(i => i.Checked).Select(i => i.Text));
                 form.CitectAPI.TagWrite("Pump1_Speed", "3");
-                for (int i = 0; i < 3; i++) tab.CleanUp(250);
+                for (int i = 0; i < 3; i++) tab.ScanTick(250);
                 Assert.Equal("Pump1_Speed=2/6", Values(tab)[0]);
-                tab.CleanUp(250);
+                tab.ScanTick(250);
                 Assert.Equal("Pump1_Speed=3/6", Values(tab)[0]);
                 Assert.Equal("List scans:4, Succeeded Tags:2, Failed Tags:0", statistics.Text);
 
                 scanTag.PerformClick();
                 Assert.False(scanTag.Checked);
                 form.CitectAPI.TagWrite("Pump1_Speed", "4");
-                tab.CleanUp(1000);
+                tab.ScanTick(1000);
                 Assert.Equal("Pump1_Speed=3/6", Values(tab)[0]);
             }
             finally { form.Close(); }
